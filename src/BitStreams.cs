@@ -108,6 +108,7 @@ public class BitOutputStream
 	{
 		m_numWords = 0;
 		m_numUnusedBits = 32;
+		m_word = 0;
 	}
 	
 	public void Write(uint val, uint numBits)
@@ -135,7 +136,7 @@ public class BitOutputStream
 	
 	public void Write(int val, uint numBits)
 	{
-		Write(((uint) val) & ((1u << ((int) numBits)) - 1u), numBits);
+		Write(((uint) val) & (numBits < 32 ? (1u << ((int) numBits)) - 1u : uint.MaxValue), numBits);
 	}
 	public void Write(uint val)
 	{

@@ -198,9 +198,9 @@ public static class GameObjectUtils
             // Then top to bottom (high z to low)
             else if (aPos.z != bPos.z)
             {
-                // Lower z sorts first. y is never compared, so objects differing only in y compare
+                // Higher z sorts first. y is never compared, so objects differing only in y compare
                 // equal.
-                return (aPos.z < bPos.z) ? -1 : 1;
+                return (aPos.z > bPos.z) ? -1 : 1;
             }
 
             return 0;

@@ -1,0 +1,9 @@
+/// <summary>
+/// In the order of the debug menu's grid.
+/// </summary>
+public enum AIDifficulty
+{
+    Easy,
+    Medium,
+    Hard,
+}

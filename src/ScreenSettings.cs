@@ -1,0 +1,4 @@
+public static class ScreenSettings
+{
+    public static bool DisableAntiAliasing = false;
+}
