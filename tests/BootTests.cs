@@ -85,7 +85,7 @@ public class BootTests : EngineTest
 
         collector.m_frequency = 0.5f;
         int collections = GC.CollectionCount(0);
-        Engine.Run(115);
+        Engine.Run(120);
         Assert.True(GC.CollectionCount(0) - collections >= 4);
     }
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine
@@ -17,10 +18,6 @@ namespace UnityEngine
     {
         public const float c_frameTime = 0.02f;
 
-        /// <summary>
-        /// Builds the objects of a level once it has loaded; levels are empty without it.
-        /// </summary>
-        public static Action<string> s_levelBuilder;
         public static Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
         public static List<string> s_log = new List<string>();
         public static List<string> s_openedUrls = new List<string>();
@@ -171,7 +168,7 @@ namespace UnityEngine
             {
                 for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
                 {
-                    foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         field.SetValue(pair.Value, Remap(field.GetValue(pair.Key), copies));
                     }
@@ -273,7 +270,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The objects not kept are destroyed, then the host builds the level's objects.
+        /// The objects not kept are destroyed. Scenes are not written: the level loaded is empty.
         /// </summary>
         private static void LoadLevel()
         {
@@ -288,10 +285,6 @@ namespace UnityEngine
             }
 
             s_loadedLevel = level;
-            if (s_levelBuilder != null)
-            {
-                s_levelBuilder(level);
-            }
         }
 
         private static List<MonoBehaviour> LiveBehaviours()
