@@ -193,11 +193,13 @@ public class Analytics : MonoBehaviour
         // Event
         if (s_flurryAgent != null)
         {
-            AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap");
-            // Parameters go to Flurry as a java.util.HashMap. put returns the previous value,
-            // which is ignored.
-            map.Call<string>("put", key0, val0);
-            s_flurryAgent.CallStatic("logEvent", name, map, timed);
+            using (AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap"))
+            {
+                // Parameters go to Flurry as a java.util.HashMap. put returns the previous value,
+                // which is ignored.
+                map.Call<string>("put", key0, val0);
+                s_flurryAgent.CallStatic("logEvent", name, map, timed);
+            }
         }
     }
 
@@ -206,10 +208,12 @@ public class Analytics : MonoBehaviour
         // Event
         if (s_flurryAgent != null)
         {
-            AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap");
-            map.Call<string>("put", key0, val0);
-            map.Call<string>("put", key1, val1);
-            s_flurryAgent.CallStatic("logEvent", name, map, timed);
+            using (AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap"))
+            {
+                map.Call<string>("put", key0, val0);
+                map.Call<string>("put", key1, val1);
+                s_flurryAgent.CallStatic("logEvent", name, map, timed);
+            }
         }
     }
 
@@ -221,13 +225,15 @@ public class Analytics : MonoBehaviour
             // With null args the event is logged without a parameter map.
             if (args != null)
             {
-                AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap");
-                foreach (var pair in args)
+                using (AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap"))
                 {
-                    map.Call<string>("put", pair.Key, pair.Value);
-                }
+                    foreach (var pair in args)
+                    {
+                        map.Call<string>("put", pair.Key, pair.Value);
+                    }
 
-                s_flurryAgent.CallStatic("logEvent", name, map, timed);
+                    s_flurryAgent.CallStatic("logEvent", name, map, timed);
+                }
             }
             else
             {

@@ -82,7 +82,7 @@ public class BackButton : MonoBehaviour
                              Language.Get("ID_CancelLC"), Language.Get("ID_OK"), OnAlertClosed))
         {
             // If no third party dialog presented, just resume the game
-            OnAlertClosed(true);
+            OnAlertClosed(false);
         }
     }
 
