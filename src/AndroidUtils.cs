@@ -36,7 +36,7 @@ class AndroidUtils
     {
         get
         {
-            int alwaysFinishPref = 0;
+            int alwaysFinishPref;
             if (GetSettingsInt("System", "ALWAYS_FINISH_ACTIVITIES", out alwaysFinishPref) && alwaysFinishPref != 0)
             {
                 Debug.Log("Found Settings.System.ALWAYS_FINISH_ACTIVITIES is enabled");

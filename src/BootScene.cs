@@ -27,15 +27,14 @@ public class BootScene : MonoBehaviour
 
         Analytics.Init();
 
-        const string deviceKey = "device";
         Dictionary<string, string> bootInfo = new Dictionary<string, string>();
-        bootInfo[deviceKey] = SystemInfo.deviceModel;
+        bootInfo["device"] = SystemInfo.deviceModel;
         bootInfo["graphicsDevice"] = SystemInfo.graphicsDeviceName;
         bootInfo["graphicsVendor"] = SystemInfo.graphicsDeviceVendor;
         bootInfo["resolution"] = PlatformSettings.NativeResolution.ToString();
         bootInfo["screenWidth"] = Screen.width.ToString();
         bootInfo["screenHeight"] = Screen.height.ToString();
-        bootInfo["operatingSystem"] = SystemInfo.operatingSystem.ToString();
+        bootInfo["operatingSystem"] = SystemInfo.operatingSystem;
         bootInfo["simdSupported"] = Platform.IsSimdSupported.ToString();
         bootInfo["androidAPI"] = AndroidUtils.ApiLevel.ToString(); 
         Analytics.LogEvent("Boot", bootInfo);
@@ -51,9 +50,7 @@ public class BootScene : MonoBehaviour
         yield return null;
 
         // Can't have multiple backends loaded at once
-        GameObject[] backEndPrefabs = null;
-
-        backEndPrefabs = m_googlePlayPrefabs;
+        GameObject[] backEndPrefabs = m_googlePlayPrefabs;
 
         // A null backend set skips both the instantiation and its extra frame.
         if (backEndPrefabs != null)

@@ -12,8 +12,7 @@ public class GameObjectPool
     {
         m_parent = _parent;
 
-        GameObject prefab = null;
-        prefab = (GameObject)Resources.Load(_prefabPath);
+        GameObject prefab = (GameObject)Resources.Load(_prefabPath);
 
         m_freeList = new GameObject[_size];
         m_numFree = _size;

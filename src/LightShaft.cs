@@ -5,7 +5,7 @@ public class LightShaft : MonoBehaviour
 	private bool m_init = false;
 	
 	public float m_verticalAngle = 0.0f;
-	public float m_length = 30 * 1;
+	public float m_length = 30;
 	public float m_width = 7;
 	
 	public Color m_colour = Color.white;

@@ -53,8 +53,7 @@ public class LocString
 	{
 		if (m_id.Contains("ID_Dbg_"))
 		{
-			m_text = m_id;
-			m_text = "#" + m_text.Replace("ID_Dbg_", string.Empty);
+			m_text = "#" + m_id.Replace("ID_Dbg_", string.Empty);
 		}
 		else if (m_args != null && m_args.Length > 0)
 		{
