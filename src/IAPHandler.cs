@@ -94,7 +94,7 @@ public class IAPHandler : MonoBehaviour
 	/// <summary>
 	/// Unlock the selected All Access Pass and any upgrades.
 	/// </summary>
-	private void AccessAllAreas(int _quanitity)
+	private void AccessAllAreas(int _quantity)
 	{
 		Debug.Log("AccessAllAreas called");
 		

@@ -109,8 +109,8 @@ public class MenuScript : MonoBehaviour
 				persistentState.numPlayersToSpawn = Mathf.Min(c_maxTotalPlayers, persistentState.numPlayersToSpawn + 1);
 				
 				// Opposite should always match total
-				int oppQuantaty = (c_maxTotalPlayers - persistentState.numPlayersToSpawn);
-				persistentState.numAIPlayersToSpawn = System.Math.Min(oppQuantaty, persistentState.numAIPlayersToSpawn);
+				int oppositeQuantity = (c_maxTotalPlayers - persistentState.numPlayersToSpawn);
+				persistentState.numAIPlayersToSpawn = System.Math.Min(oppositeQuantity, persistentState.numAIPlayersToSpawn);
 			}
 	
 	        GUI.Label(new Rect(400.0f, 350.0f, 300.0f, 100.0f), aiPlayersText, menuLabelStyle);
@@ -128,31 +128,31 @@ public class MenuScript : MonoBehaviour
 				persistentState.numAIPlayersToSpawn = Mathf.Min(c_maxTotalPlayers, persistentState.numAIPlayersToSpawn + 1);
 				
 				// Opposite should always match total
-				int oppQuantaty = (c_maxTotalPlayers - persistentState.numAIPlayersToSpawn);
-				persistentState.numPlayersToSpawn = System.Math.Min(oppQuantaty, persistentState.numPlayersToSpawn);
+				int oppositeQuantity = (c_maxTotalPlayers - persistentState.numAIPlayersToSpawn);
+				persistentState.numPlayersToSpawn = System.Math.Min(oppositeQuantity, persistentState.numPlayersToSpawn);
 			}
 			
 			// AI Difficulty
 			persistentState.aiDifficulty = (AIDifficulty)GUI.SelectionGrid( new Rect(400, 540, 300, 200.0f), (int)persistentState.aiDifficulty, aiOptionTexts, 1);
 			
 			// Settings
-			const int dismissOffsetX = 400;
-			const int dismissOffsetY = 80;
-			const int dismissOffsetMasterY = 820;
+			const int settingsX = 400;
+			const int settingsSpacingY = 80;
+			const int settingsTopY = 820;
 			
-			int y2 = dismissOffsetMasterY;
+			int settingsY = settingsTopY;
 			
 			// Dynamic Camera
-			Settings.DynamicCamera = GUI.Toggle(new Rect(dismissOffsetX, y2, 300.0f, 100.0f), Settings.DynamicCamera, "Dynamic Camera");
-			y2 += dismissOffsetY;
+			Settings.DynamicCamera = GUI.Toggle(new Rect(settingsX, settingsY, 300.0f, 100.0f), Settings.DynamicCamera, "Dynamic Camera");
+			settingsY += settingsSpacingY;
 			
 			// Track AI
-			Settings.DynamicCameraTrackAI = GUI.Toggle(new Rect(dismissOffsetX, y2, 300.0f, 100.0f), Settings.DynamicCameraTrackAI, "Track AI Players");
-			y2 += dismissOffsetY;
+			Settings.DynamicCameraTrackAI = GUI.Toggle(new Rect(settingsX, settingsY, 300.0f, 100.0f), Settings.DynamicCameraTrackAI, "Track AI Players");
+			settingsY += settingsSpacingY;
 			
 			// AI controlled humans
-			persistentState.m_aiControlHumans = GUI.Toggle(new Rect(dismissOffsetX, y2, 300.0f, 100.0f), persistentState.m_aiControlHumans, "AI Control Humans");
-			y2 += dismissOffsetY;
+			persistentState.m_aiControlHumans = GUI.Toggle(new Rect(settingsX, settingsY, 300.0f, 100.0f), persistentState.m_aiControlHumans, "AI Control Humans");
+			settingsY += settingsSpacingY;
 		}
 		
 		string[] trackNames = new string[]
